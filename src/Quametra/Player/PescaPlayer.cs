@@ -1,0 +1,9 @@
+namespace Quametra.Player
+{
+    public enum PescaPlayer
+    {
+        INIT,
+        WHILE,
+        FINISH,
+    }
+}
