@@ -1,7 +1,6 @@
 using Quametra;
 using Quametra.Enemy;
 using Quametra.Player;
-using Unity.VisualScripting;
 using UnityEngine;
 
 /// <summary>

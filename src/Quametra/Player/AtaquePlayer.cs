@@ -1,6 +1,5 @@
 using Quametra.Enemy;
 using System.Collections.Generic;
-using Unity.VisualScripting;
 using UnityEngine;
 
 namespace Quametra.Player

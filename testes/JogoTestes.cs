@@ -1,0 +1,90 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Quametra;
+using Quametra.Enemy;
+using Quametra.Exemplo;
+using Quametra.Player;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+// The engine stand-in keeps one scene for the whole process.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Quametra.Testes
+{
+    /// <summary>
+    /// Each test plays the example's game scene by its typed lines, as the player does.
+    /// </summary>
+    public class JogoTestes
+    {
+        static PlayerController Heroi => PlayerController.Instance;
+        static RoomTemplates Templates => GameObject.FindGameObjectWithTag("Rooms").GetComponent<RoomTemplates>();
+        static Vector3 Camara => Camera.main.transform.position;
+
+        // Seed 1 puts Slimes (pushable, they push back) in the entry room; seed 4 Skeletons.
+        static void Jogar(int semente, params string[] linhas)
+        {
+            UnityEngine.Random.InitState(semente);
+            Cenas.Registrar();
+            SceneManager.LoadScene(Cenas.Titulo);
+            Executar("clicar", "esperar 10");
+            Executar(linhas);
+        }
+
+        static void Executar(params string[] linhas)
+        {
+            foreach (string linha in linhas)
+                Assert.True(Programa.Executar(linha), linha);
+        }
+
+        static void Ate(Func<bool> condicao)
+        {
+            for (int i = 0; i < 1000 && !condicao(); i++)
+                Engine.RunFrame();
+            Assert.True(condicao());
+        }
+
+        static EnemyController[] Inimigos(float x, float y, float raio) => UnityEngine.Object.FindObjectsOfType<EnemyController>().Where(e => Vector2.Distance(e.transform.position, new Vector2(x, y)) < raio).ToArray();
+
+        static void Perto(float x, float y, Vector3 real) => Assert.True(Vector2.Distance(new Vector2(x, y), real) < 0.01f, $"({real.x}, {real.y})");
+
+        static int Parametro(string nome) => Heroi.GetComponent<Animator>().GetInteger(nome);
+
+        [Fact]
+        public void FadeVaiAoPretoEmDoisSegundosChamaOCallbackUmaVezEVolta()
+        {
+            Jogar(1);
+            Image imagem = FadeImage.Instance.GetComponent<Image>();
+            int chamadas = 0;
+            FadeImage.Instance._fade(2, true, () => chamadas++);
+            Executar("esperar 50");
+            Assert.Equal(0.5f, imagem.color.a, 2);
+            Assert.Equal(0, chamadas);
+            Executar("esperar 50");
+            Assert.Equal(1f, imagem.color.a);
+            Assert.Equal(1, chamadas);
+            Executar("esperar 10");
+            Assert.Equal(1, chamadas);
+            FadeImage.Instance._fade(2, false);
+            Executar("esperar 100");
+            Assert.Equal(0f, imagem.color.a);
+        }
+
+        [Fact]
+        public void OBotaoDoTituloAbreOJogoQueGeraAsSalasEPoeOChefeNaUltima()
+        {
+            Cenas.Registrar();
+            SceneManager.LoadScene(Cenas.Titulo);
+            Executar("clicar");
+            Assert.Equal(Cenas.Jogo, SceneManager.GetActiveScene().name);
+            Executar($"esperar {Templates.waitTime / 0.02f + 20}");
+            Perto(0, 0, Heroi.transform.position);
+            Assert.True(Templates.rooms.Count >= 5);
+            EnemyController chefe = Inimigos(0, 0, 100).Single(e => e.transform.parent.name == "Chefe(Clone)");
+            Assert.Equal((Vector2)Templates.rooms.Last().transform.position, (Vector2)chefe.transform.position);
+        }
+    }
+}
