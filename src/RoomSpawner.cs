@@ -31,8 +31,8 @@ public class RoomSpawner : MonoBehaviour
 	{
         if (spawned == false)
 		{         
-			// A spawner nested two levels under a room records the new room as that room's
-			// neighbour. Without a parent's parent, the room is built but linked to nothing.
+			// A spawner nested two levels under a room links the new room and that room as each
+			// other's neighbours. Without a parent's parent, the room is built but linked to nothing.
 			if(transform.parent.parent != null)
 			{
                 MoveRoom salas = transform.parent.parent.GetComponent<MoveRoom>();
@@ -42,12 +42,14 @@ public class RoomSpawner : MonoBehaviour
                 {
                     rand = Random.Range(0, templates.bottomRooms.Length);
                     salas.SalasVizinhas[0] = Instantiate(templates.bottomRooms[rand], transform.position, templates.bottomRooms[rand].transform.rotation);
+                    salas.SalasVizinhas[0].GetComponent<MoveRoom>().SalasVizinhas[2] = salas.gameObject;
 				}
 				else if (openingDirection == 2)
 				{
                     rand = Random.Range(0, templates.topRooms.Length);
                     // Direction 2 builds a room below this one, which goes in slot 2 (down).
                     salas.SalasVizinhas[2] = Instantiate(templates.topRooms[rand], transform.position, templates.topRooms[rand].transform.rotation);
+                    salas.SalasVizinhas[2].GetComponent<MoveRoom>().SalasVizinhas[0] = salas.gameObject;
                 }
 				else if (openingDirection == 3)
 				{
@@ -55,6 +57,7 @@ public class RoomSpawner : MonoBehaviour
                     // Direction 3 needs a left door, so the new room lies to the right and goes in
                     // slot 1.
                     salas.SalasVizinhas[1] = Instantiate(templates.leftRooms[rand], transform.position, templates.leftRooms[rand].transform.rotation);
+                    salas.SalasVizinhas[1].GetComponent<MoveRoom>().SalasVizinhas[3] = salas.gameObject;
                 }
 				else if (openingDirection == 4)
 				{
@@ -62,6 +65,7 @@ public class RoomSpawner : MonoBehaviour
                     // Direction 4 needs a right door, so the new room lies to the left and goes in
                     // slot 3.
                     salas.SalasVizinhas[3] = Instantiate(templates.rightRooms[rand], transform.position, templates.rightRooms[rand].transform.rotation);
+                    salas.SalasVizinhas[3].GetComponent<MoveRoom>().SalasVizinhas[1] = salas.gameObject;
                 }
             }
 			else

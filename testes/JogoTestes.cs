@@ -86,5 +86,63 @@ namespace Quametra.Testes
             EnemyController chefe = Inimigos(0, 0, 100).Single(e => e.transform.parent.name == "Chefe(Clone)");
             Assert.Equal((Vector2)Templates.rooms.Last().transform.position, (Vector2)chefe.transform.position);
         }
+
+        [Fact]
+        public void AsSalasSeLigamNosDoisSentidosEOsSpawnersQueSeEncontramDeixamUmaSalaFechada()
+        {
+            Jogar(1, "esperar 200");
+            int[] oposta = { 2, 3, 0, 1 };
+            foreach (GameObject sala in Templates.rooms)
+            {
+                GameObject[] vizinhas = sala.GetComponent<MoveRoom>().SalasVizinhas;
+                for (int i = 0; i < 4; i++)
+                    if (vizinhas[i] != null)
+                        Assert.Same(sala, vizinhas[i].GetComponent<MoveRoom>().SalasVizinhas[oposta[i]]);
+            }
+            Assert.Equal(4, Templates.rooms[0].GetComponent<MoveRoom>().SalasVizinhas.Count(v => v != null));
+            Assert.Single(Templates.rooms, s => Vector2.Distance(s.transform.position, new Vector2(0, 0)) < 1);
+            GameObject fechada = Assert.Single(Templates.rooms, s => s.name == "SalaFechada(Clone)");
+            Assert.Equal(new Vector2(12, 12), (Vector2)fechada.transform.position);
+        }
+
+        [Fact]
+        public void APortaAbertaLevaAoVizinhoSemDevolverOHeroiEEleVoltaPorEla()
+        {
+            Jogar(4, "D 61", "esperar 50");
+            Assert.True(Heroi.esperarPassagemSala);
+            Assert.Equal(0.5f, FadeImage.Instance.GetComponent<Image>().color.a, 1);
+            Executar("esperar 55");
+            Perto(7.5f, 0, Heroi.transform.position);
+            Assert.Equal(new Vector3(12, 0, -10), Camara);
+            Executar("esperar 100", "A 10", "D 10", "esperar 110");
+            Assert.Equal(new Vector3(12, 0, -10), Camara);
+            Executar("A 30", "D 20", "esperar 110");
+            Perto(4.5f, 0, Heroi.transform.position);
+            Assert.Equal(new Vector3(0, 0, -10), Camara);
+        }
+
+        [Fact]
+        public void APortaSemVizinhoNaoFazNada()
+        {
+            Jogar(4, "esperar 200");
+            Heroi.transform.position = new Vector3(15, 0, 0);
+            Executar("D 30", "esperar 110");
+            Assert.False(Heroi.esperarPassagemSala);
+            Assert.Equal(new Vector3(0, 0, -10), Camara);
+            Assert.Equal(16.8f, Heroi.transform.position.x, 2);
+        }
+
+        [Fact]
+        public void RRecarregaACenaComUmaNovaMasmorra()
+        {
+            Jogar(4, "esperar 200");
+            RoomTemplates antes = Templates;
+            Executar("R");
+            Assert.NotSame(antes, Templates);
+            Assert.True(antes == null);
+            Assert.Empty(Templates.rooms);
+            Executar("esperar 20");
+            Assert.True(Templates.rooms.Count >= 5);
+        }
     }
 }
