@@ -144,5 +144,151 @@ namespace Quametra.Testes
             Executar("esperar 20");
             Assert.True(Templates.rooms.Count >= 5);
         }
+
+        [Fact]
+        public void OHeroiAndaComWasdESetasEParaSemTecla()
+        {
+            Jogar(4, "D 10");
+            Assert.Equal(0.6f, Heroi.transform.position.x, 3);
+            Assert.Equal(2, Parametro("caminhar"));
+            Executar("esperar 1");
+            Assert.Equal(0, Heroi.GetComponent<Rigidbody2D>().velocity.x);
+            Assert.Equal(0, Parametro("caminhar"));
+            Executar("UpArrow 10");
+            Perto(0.6f, 0.6f, Heroi.transform.position);
+            Assert.Equal(1, Parametro("caminhar"));
+        }
+
+        [Fact]
+        public void OAtaqueFereOsInimigosDaAreaUmaVezPorGolpeEMataAZero()
+        {
+            Jogar(4, "J");
+            Assert.Equal(2, Parametro("atacar"));
+            Executar("esperar 30", "D 30", "W 40");
+            Ate(() => Heroi.ataque._enemys.Count == 2);
+            EnemyController[] perto = Heroi.ataque._enemys.ToArray();
+            Executar("J", "K");
+            Assert.All(perto, e => Assert.Equal(1, e._caractesristicas.Vida));
+            Executar("esperar 25", "J");
+            Assert.All(perto, e => Assert.True(e._caractesristicas.Morto));
+            Vector2 corpo = perto[0].transform.position;
+            Executar("esperar 100");
+            Assert.Equal(corpo, (Vector2)perto[0].transform.position);
+            Assert.True(perto[0].GetComponent<Animator>().GetInteger("morto") > 0);
+        }
+
+        [Fact]
+        public void OInimigoQuePodeSerEmpurradoRecuaParaOndeOHeroiOlha()
+        {
+            Jogar(1);
+            Heroi.transform.position = new Vector3(-3.5f, -1, 0);
+            Ate(() => Heroi.ataque._enemys.Count == 1);
+            EnemyController slime = Heroi.ataque._enemys[0];
+            float x = slime.transform.position.x;
+            Executar("J", "esperar 10");
+            Assert.True(slime.transform.position.x > x + 0.8f);
+        }
+
+        /// <summary>
+        /// Puts the hero 2.5 units below the Skeleton of the room to the right, and waits until it
+        /// has walked up to him and he is in its attack area.
+        /// </summary>
+        static EnemyController EsqueletoAoAlcance()
+        {
+            Jogar(4, "esperar 200");
+            EnemyController esqueleto = Inimigos(15.5f, 3.5f, 0.1f).Single();
+            Heroi.transform.position = new Vector3(15.5f, 1, 0);
+            Ate(() => esqueleto._ataque.PlayerAreaAtaque);
+            return esqueleto;
+        }
+
+        [Fact]
+        public void OInimigoPersegueParaNaAreaAtacaAposODelayEDepoisEspera()
+        {
+            EnemyController esqueleto = EsqueletoAoAlcance();
+            Vector2 parado = esqueleto.transform.position;
+            Assert.True(parado.y < 3.5f);
+            Executar("esperar 14");
+            Assert.Equal(10, Heroi.caracteristica.Vida);
+            Executar("esperar 2");
+            Assert.Equal(8, Heroi.caracteristica.Vida);
+            Assert.Equal(8, Heroi.caracteristica.VidaSlider.value);
+            Executar("esperar 70");
+            Assert.Equal(8, Heroi.caracteristica.Vida);
+            Assert.Equal(parado, (Vector2)esqueleto.transform.position);
+        }
+
+        [Fact]
+        public void QuemSaiDaAreaDuranteODelayNaoLevaOGolpe()
+        {
+            EsqueletoAoAlcance();
+            Executar("S 10", "esperar 10");
+            Assert.Equal(10, Heroi.caracteristica.Vida);
+        }
+
+        [Fact]
+        public void OGolpeQueEmpurraMoveOHeroi()
+        {
+            Jogar(1, "D 30", "W 40");
+            Ate(() => Heroi.caracteristica.Vida < 10);
+            Executar("esperar 20");
+            Assert.True(Vector2.Distance(Heroi.transform.position, new Vector2(1.8f, 2.4f)) > 0.9f);
+        }
+
+        [Fact]
+        public void AZeroOHeroiMorreNaoAndaMaisEOsInimigosParam()
+        {
+            Jogar(4, "D 30", "W 40");
+            Ate(() => Heroi.caracteristica.Morto);
+            Assert.Equal(0, Heroi.caracteristica.VidaSlider.value);
+            Assert.Equal(1, Parametro("morto"));
+            Vector2 heroi = Heroi.transform.position;
+            Vector2[] inimigos = Inimigos(0, 0, 6).Select(e => (Vector2)e.transform.position).ToArray();
+            Executar("esperar 100", "D 20", "J");
+            Assert.Equal(heroi, (Vector2)Heroi.transform.position);
+            Assert.Equal(0, Parametro("atacar"));
+            Assert.Equal(inimigos, Inimigos(0, 0, 6).Select(e => (Vector2)e.transform.position));
+        }
+
+        [Fact]
+        public void OBuracoMataEEscondeOInimigoAtraidoEOHeroi()
+        {
+            Jogar(4, "S 58", "A 10", "esperar 50");
+            EnemyController caido = Inimigos(-1.8f, -3.5f, 1).Single();
+            Assert.True(caido._caractesristicas.Morto);
+            Assert.True(caido.GetComponent<SpriteRenderer>().enabled);
+            Executar("esperar 50");
+            Assert.False(caido.GetComponent<SpriteRenderer>().enabled);
+            Assert.False(caido.GetComponent<BoxCollider2D>().enabled);
+            Executar("A 10");
+            Assert.True(Heroi.caracteristica.Morto);
+            Executar("esperar 50");
+            Assert.False(Heroi.GetComponent<SpriteRenderer>().enabled);
+        }
+
+        [Fact]
+        public void BTocaADorSemPerderVida()
+        {
+            Jogar(4, "B");
+            Assert.Equal("dano", Heroi.transform.parent.GetComponent<Animator>().TakeParameters());
+            Assert.Equal(10, Heroi.caracteristica.Vida);
+        }
+
+        [Fact]
+        public void CadaSomSaiAoAcasoDeTodaALista()
+        {
+            Jogar(4);
+            var tocados = new List<string>();
+            for (int i = 0; i < 300; i++)
+            {
+                Executar("esperar 1");
+                tocados.Add(Heroi.GetComponent<AudioSource>().clip.name);
+            }
+            Assert.Contains("passo-1", tocados);
+            Assert.Contains("passo-2", tocados);
+            // One clip at a time: the next is chosen only once the last (0.3 s or more) has ended.
+            int[] trocas = Enumerable.Range(1, tocados.Count - 1).Where(i => tocados[i] != tocados[i - 1]).ToArray();
+            Assert.All(trocas.Zip(trocas.Skip(1)), t => Assert.True(t.Second - t.First >= 15));
+        }
     }
 }

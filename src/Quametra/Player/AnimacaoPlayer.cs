@@ -29,7 +29,7 @@ namespace Quametra.Player
         /// Starts facing right (2 is the default here, 1 in the list below is up). It only changes
         /// on a walk in one of the four directions, so idle frames keep the last facing.
         /// </summary>
-        int ultimaDirecao = 1;
+        int ultimaDirecao = 2;
 
         /// <summary>
         /// An attack counts as in progress until the timer coroutine sets "atacar" back to 0.

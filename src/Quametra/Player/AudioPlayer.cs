@@ -37,7 +37,7 @@ namespace Quametra.Player
             {
                 esperarAudio = true;
                
-                AudioClip clip = caminhada[Random.Range(0, caminhada.Length - 1)];
+                AudioClip clip = caminhada[Random.Range(0, caminhada.Length)];
 
                 Fonte.clip = clip;
                 Fonte.Stop();
@@ -57,7 +57,7 @@ namespace Quametra.Player
             {
                 esperarAudio = true;
 
-                AudioClip clip = ataque[Random.Range(0, ataque.Length - 1)];
+                AudioClip clip = ataque[Random.Range(0, ataque.Length)];
 
                 Fonte.clip = clip;
                 Fonte.Stop();
@@ -77,7 +77,7 @@ namespace Quametra.Player
             {
                 esperarAudio = true;
 
-                AudioClip clip = levandoDano[Random.Range(0, levandoDano.Length - 1)];
+                AudioClip clip = levandoDano[Random.Range(0, levandoDano.Length)];
 
                 Fonte.clip = clip;
                 Fonte.Stop();
@@ -97,7 +97,7 @@ namespace Quametra.Player
             {
                 esperarAudio = true;
 
-                AudioClip clip = morrendo[Random.Range(0, morrendo.Length - 1)];
+                AudioClip clip = morrendo[Random.Range(0, morrendo.Length)];
 
                 Fonte.clip = clip;
                 Fonte.Stop();
@@ -117,7 +117,7 @@ namespace Quametra.Player
             {
                 esperarAudio = true;
 
-                AudioClip clip = pescando[Random.Range(0, pescando.Length - 1)];
+                AudioClip clip = pescando[Random.Range(0, pescando.Length)];
 
                 Fonte.clip = clip;
                 Fonte.Stop();
