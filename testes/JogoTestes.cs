@@ -266,6 +266,49 @@ namespace Quametra.Testes
             Assert.False(Heroi.GetComponent<SpriteRenderer>().enabled);
         }
 
+        static void LancarNoLago()
+        {
+            Jogar(4, "Space", "D 50", "S 50");
+            Assert.False(Heroi.pesca.pescando);
+            Executar("Space", "D 10");
+            Assert.True(Heroi.pesca.pescando);
+            Perto(3, -3, Heroi.transform.position);
+            Assert.Equal(3, Parametro("fish-start"));
+            Ate(() => Parametro("fish-start") == 0);
+        }
+
+        [Fact]
+        public void EspacoNaJanelaFisgaOPeixeEAPescaAcaba()
+        {
+            LancarNoLago();
+            Executar("Space", "esperar 100");
+            Assert.Contains("fish-get", Heroi.GetComponent<Animator>().TakeParameters());
+            Assert.True(Heroi.pesca.pescando);
+            Executar("esperar 100");
+            Assert.False(Heroi.pesca.pescando);
+            Executar("W 10");
+            Assert.Equal(-2.4f, Heroi.transform.position.y, 3);
+        }
+
+        [Fact]
+        public void AJanelaPerdidaLancaDeNovo()
+        {
+            LancarNoLago();
+            Executar("esperar 110");
+            Assert.True(Heroi.pesca.pescando);
+            Assert.Equal(3, Parametro("fish-start"));
+        }
+
+        [Fact]
+        public void PCancelaAPescaAteOHeroiSairDoLago()
+        {
+            LancarNoLago();
+            Executar("P", "Space", "esperar 300", "Space");
+            Assert.False(Heroi.pesca.pescando);
+            Executar("W 20", "S 20", "Space");
+            Assert.True(Heroi.pesca.pescando);
+        }
+
         [Fact]
         public void BTocaADorSemPerderVida()
         {

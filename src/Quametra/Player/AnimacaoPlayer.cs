@@ -240,8 +240,7 @@ namespace Quametra.Player
         {
             _animador.SetInteger("caminhar", 0);
             _animador.SetInteger("atacar", 0);
-            // "start-fish" is reset here, while Pescar sets "fish-start".
-            _animador.SetInteger("start-fish", 0);
+            _animador.SetInteger("fish-start", 0);
 
             // Rebind returns the Animator to its default state and clears any parameter not reset
             // above.
