@@ -59,6 +59,9 @@ public class PortRoom : MonoBehaviour
 
     void VerificarPortaAberta()
     {
+        // Checked on every enter, so a door touched before RoomSpawner linked its neighbour opens
+        // once the link is there.
+        Aberta = true;
         switch (direcao)
         {
             case DirecaoPlayer.UP:

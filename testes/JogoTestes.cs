@@ -133,6 +133,18 @@ namespace Quametra.Testes
         }
 
         [Fact]
+        public void APortaTocadaAntesDeOVizinhoSeLigarAbreDepois()
+        {
+            UnityEngine.Random.InitState(4);
+            Cenas.Registrar();
+            SceneManager.LoadScene(Cenas.Titulo);
+            Executar("clicar");
+            Heroi.transform.position = new Vector3(4.5f, 0, 0);
+            Executar("esperar 1", "A 20", "esperar 10", "D 20", "esperar 110");
+            Perto(7.5f, 0, Heroi.transform.position);
+        }
+
+        [Fact]
         public void RRecarregaACenaComUmaNovaMasmorra()
         {
             Jogar(4, "esperar 200");
@@ -227,6 +239,16 @@ namespace Quametra.Testes
         }
 
         [Fact]
+        public void OInimigoMortoDuranteODelayNaoAtaca()
+        {
+            Jogar(4, "A 30", "S 30", "esperar 30", "J", "esperar 86", "J", "esperar 30");
+            EnemyController esqueleto = Inimigos(-2.8f, -2.76f, 0.1f).Single();
+            Assert.True(esqueleto._caractesristicas.Morto);
+            Assert.Equal(8, Heroi.caracteristica.Vida);
+            Assert.Equal(0, esqueleto.GetComponent<Animator>().GetInteger("atacar"));
+        }
+
+        [Fact]
         public void OGolpeQueEmpurraMoveOHeroi()
         {
             Jogar(1, "D 30", "W 40");
@@ -305,8 +327,11 @@ namespace Quametra.Testes
             LancarNoLago();
             Executar("P", "Space", "esperar 300", "Space");
             Assert.False(Heroi.pesca.pescando);
+            // Cancelling stops the player's coroutines; his sounds must still play after it.
+            Heroi.GetComponent<AudioSource>().clip = null;
             Executar("W 20", "S 20", "Space");
             Assert.True(Heroi.pesca.pescando);
+            Assert.NotNull(Heroi.GetComponent<AudioSource>().clip);
         }
 
         [Fact]

@@ -137,9 +137,9 @@ namespace Quametra
             madeFadeIn = fade;
             fadeOparation = true;
 
-            // CancelInvoke does not stop an earlier finalizarOperacaoFade coroutine, so
-            // overlapping fades each run their own callback and set the final alpha.
-            CancelInvoke();
+            // Stops an earlier fade's finalizarOperacaoFade, so it can't end this fade early or run
+            // its callback.
+            StopAllCoroutines();
             StartCoroutine(finalizarOperacaoFade(callback));
         }
 
@@ -150,7 +150,7 @@ namespace Quametra
             madeFadeIn = fade;
             fadeOparation = true;
 
-            CancelInvoke();
+            StopAllCoroutines();
             StartCoroutine(finalizarOperacaoFade(null));
         }
     }

@@ -27,10 +27,10 @@ namespace Quametra.Enemy
         /// </summary>
         Animator _parent;
         /// <summary>
-        /// 1 to 4 match UP to LEFT in DirecaoEnemy. It starts at 0 (NONE), so an enemy that never
-        /// walked attacks and dies with no direction.
+        /// 1 to 4 match UP to LEFT in DirecaoEnemy. It starts at 2 (RIGHT), as the hero's does, so
+        /// an enemy that never walked still attacks and dies facing a direction.
         /// </summary>
-        int ultimaDirecao;
+        int ultimaDirecao = 2;
         EnemyController _enemy;
 
         public void Init(Animator animador, Animator parent, EnemyController enemy)
@@ -145,7 +145,6 @@ namespace Quametra.Enemy
         {
             ResetarParametrosAnimator();
 
-            // With no facing (NONE), no morto value is set.
             switch (Direcao)
             {
                 case DirecaoEnemy.UP:

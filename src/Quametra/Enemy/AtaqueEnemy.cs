@@ -50,8 +50,9 @@ namespace Quametra.Enemy
         {
             yield return new WaitForSeconds(delayAtaque);
 
-            // Checked again after the delay, so the hero can dodge by leaving the area in time.
-            if (PlayerAreaAtaque)
+            // Checked again after the delay, so the hero can dodge by leaving the area in time, and
+            // an enemy that died meanwhile does not hit.
+            if (PlayerAreaAtaque && !_enemy._caractesristicas.Morto)
             {
                 // Damage lands instantly when the animation starts, not when the animation
                 // finishes.

@@ -20,7 +20,7 @@ namespace Quametra.Player
         AudioSource Fonte;
         /// <summary>
         /// While true, every request is dropped, including requests for other actions, until the
-        /// current clip's length has passed.
+        /// current clip's length has passed or LiberarAudio is called.
         /// </summary>
         bool esperarAudio;
 
@@ -129,6 +129,14 @@ namespace Quametra.Player
                     esperarAudio = false;
                 }));
             }
+        }
+
+        /// <summary>
+        /// Frees the gate at once, for when the coroutine that would free it was stopped.
+        /// </summary>
+        public void LiberarAudio()
+        {
+            esperarAudio = false;
         }
 
         //Corotina que espera o tempo finalizar para chamar o callback

@@ -118,8 +118,9 @@ namespace Quametra.Player
             pescando = false;
 
             // Stops every coroutine on the player, including attack, damage and audio timers, not
-            // only the fishing ones.
+            // only the fishing ones; the audio gate that its timer would have freed is freed here.
             PlayerController.Instance.StopAllCoroutines();
+            PlayerController.Instance._audio.LiberarAudio();
             PlayerController.Instance.animacao.ResetarParametrosAnimator();
         }
 
